@@ -835,7 +835,7 @@ public class BallMovement : MonoBehaviour {
 			yield return new WaitForSeconds (12.0f);
 		}
 		
-		defender1 = FriendTransition.defender1;
-		defender2 = FriendTransition.defender2;
+		defender1 = LoadFriendPosition.defender1;
+		defender2 = LoadFriendPosition.defender2;
 	}
 }

@@ -35,6 +35,7 @@ public class LoadFriendPosition : MonoBehaviour
     [SerializeField] Transform middleRight;
     [SerializeField] Transform middleLeft;
     Transform sneakers;
+    public static Transform defender1, defender2;
 
     Transform[] friendArray;
     /// <summary>
@@ -98,11 +99,13 @@ public class LoadFriendPosition : MonoBehaviour
         if (newPositionArray[friendNumber, positionNumber] == middleRight)
         {
             friend.tag = "DefenderOne";
+            defender1 = friend;
             friend.GetComponent<CircleCollider2D>().enabled = true;
         }
         else if (newPositionArray[friendNumber, positionNumber] == middleLeft)
         {
             friend.tag = "DefenderTwo";
+            defender2 = friend;
             friend.GetComponent<CircleCollider2D>().enabled = true;
         }
         else
@@ -156,11 +159,13 @@ public class LoadFriendPosition : MonoBehaviour
         if (newPositionArray[friendNumber, positionNumber] == middleRight)
         {
             friend.tag = "DefenderOne";
+            defender1 = friend;
             friend.GetComponent<CircleCollider2D>().enabled = true;
         }
         else if (newPositionArray[friendNumber, positionNumber] == middleLeft)
         {
             friend.tag = "DefenderTwo";
+            defender2 = friend;
             friend.GetComponent<CircleCollider2D>().enabled = true;
         }
         else

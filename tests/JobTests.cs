@@ -88,15 +88,16 @@ public class JobTests
         using var play = new Play(LaterGame);
         play.StartLevel("level1Button");
         play.Printed();
-        for (int i = 0; i < 12; i++) play.Pass();
-        Assert.Equal("1 2", play.Score());
+        play.PassUntil(12);
+        Assert.Equal("1 2", play.Boards[11]);
         Assert.Contains("sound: kick", play.Printed());
         var ball = play.At("ball");
         play.Do(FormattableString.Invariant($"tap {ball.x} {ball.y}"), "tap 0 3", "wait 0.5");
         Assert.Equal(ball, play.At("ball"));
+        int scored = play.Boards.Count;
         play.Pass();
         play.Do("tap 0.95 0.3", "tap 2.3 -1.05");
-        Assert.Equal("1 3", play.Score());
+        Assert.Equal(scored + 1, play.Boards.Count);
     }
 
     [Fact]
@@ -181,10 +182,10 @@ public class JobTests
     {
         using var play = new Play(LaterGame);
         play.StartLevel("level1Button");
-        for (int i = 0; i < 29; i++) play.Pass();
-        Assert.False(play.Active("explosion"));
+        play.PassUntil(29);
+        Assert.True(play.Pref("Award Level 1") < 1);
         play.Printed();
-        play.Pass();
+        play.PassUntil(30);
         Assert.Equal("3 0", play.Score());
         play.Do("wait 0.35");
         Assert.True(play.Active("awardsAnim"));

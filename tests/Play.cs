@@ -1,6 +1,7 @@
 // One launch of the game for a test: fresh statics, its own prefs file, the scene of example/, and
 // what it printed. Disposing it fails the test if a script threw.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -40,6 +41,19 @@ public sealed class Play : IDisposable
         }
         UnityEngine.Random.InitState(1);
         Scene = GameScene.Load();
+        Boards.Clear();
+        BallMovement.AddScore += () => Boards.Add(Score());
+    }
+
+    /// <summary>What the scoreboard showed each time the game scored, since the launch.</summary>
+    public readonly List<string> Boards = new List<string>();
+
+    /// <summary>Passes until the game has scored that many times (bonuses count) or the ball is lost; takes the
+    /// power-up on the way.</summary>
+    public void PassUntil(int scored)
+    {
+        while (Boards.Count < scored && !Active("explosion")) Pass(Active("powerUpSprite") ? At("powerUpSprite") : null);
+        Assert.True(Boards.Count >= scored, "the ball was lost after scoring " + Boards.Count + " times");
     }
 
     public void Do(params string[] commands)
@@ -83,19 +97,40 @@ public sealed class Play : IDisposable
         Do("wait 2", "click " + button, firstGame ? "wait 14.5" : "wait 5");
     }
 
-    /// <summary>Taps the player the way a careful user would: the one whose pass line stays farthest from both
-    /// defenders, or one whose line crosses the given point while that is safe enough.</summary>
+    /// <summary>Taps the player the way a careful user would: the one the defenders, chasing as fast as they can
+    /// get, come least near during the flight; or one whose line crosses the given point while that is safe.</summary>
     public void Pass(Vector2? over = null)
     {
         Vector2 ball = At("ball");
         var defenders = new[] { GameObject.FindGameObjectWithTag("DefenderOne"), GameObject.FindGameObjectWithTag("DefenderTwo") }
             .Select(d => (Vector2)d.transform.position).ToArray();
-        var targets = Enumerable.Range(1, 8).Select(i => At("position" + i))
-            .Where(p => Vector2.Distance(p, ball) > 0.5f)
-            .OrderByDescending(p => defenders.Min(d => Apart(d, ball, p))).ToList();
-        var target = targets.Where(p => over != null && Apart(over.Value, ball, p) < 0.3f && defenders.Min(d => Apart(d, ball, p)) > 0.8f)
-            .DefaultIfEmpty(targets[0]).First();
-        PassTo(target.x, target.y);
+        var targets = Enumerable.Range(1, 8).Select(i => At("position" + i)).Where(p => Vector2.Distance(p, ball) > 0.5f && Math.Abs(p.x) < 4)
+            .Select(p => Foresee(ball, p, defenders)).OrderByDescending(t => t.Margin > 0.5f).ThenBy(t => t.Split).ThenByDescending(t => t.Margin).ToList();
+        var target = targets.Where(t => over != null && Apart(over.Value, ball, t.At) < 0.3f && t.Margin > 0.7f).DefaultIfEmpty(targets[0]).First();
+        PassTo(target.At.x, target.At.y);
+    }
+
+    /// <summary>How near the defenders, chasing as fast as they get, come to the ball on a pass to the target,
+    /// and whether it passes between them (facing it from 120 degrees apart or more).</summary>
+    static (Vector2 At, float Margin, bool Split) Foresee(Vector2 ball, Vector2 target, Vector2[] defenders)
+    {
+        const float rate = 4f / 60;
+        var chaser = defenders.OrderBy(d => (target - d).sqrMagnitude).First();
+        var other = defenders.OrderBy(d => (target - d).sqrMagnitude).Last();
+        float margin = float.MaxValue;
+        bool split = false;
+        for (int frame = 0; frame < 60; frame++)
+        {
+            bool landed = Vector2.Distance(ball, target) <= 0.2f;
+            if (!landed) ball = Vector2.Lerp(ball, target, 7.5f / 60);
+            chaser = Vector2.Lerp(chaser, Vector2.Distance(chaser, ball) > 1 ? target : ball, rate);
+            if ((target - other).sqrMagnitude < 8) other = Vector2.Lerp(other, ball, rate);
+            margin = Math.Min(margin, Math.Min(Vector2.Distance(ball, chaser), Vector2.Distance(ball, other)));
+            Vector2 a = chaser - ball, b = other - ball;
+            split |= (a.x * b.x + a.y * b.y) / Math.Sqrt(a.sqrMagnitude * b.sqrMagnitude) < -0.5;
+            if (landed) break;
+        }
+        return (target, margin, split);
     }
 
     /// <summary>Taps a player and waits for the ball to land there.</summary>

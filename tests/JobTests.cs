@@ -91,12 +91,14 @@ public class JobTests
         play.PassUntil(12);
         Assert.Equal("1 2", play.Boards[11]);
         Assert.Contains("sound: kick", play.Printed());
-        var ball = play.At("ball");
-        play.Do(FormattableString.Invariant($"tap {ball.x} {ball.y}"), "tap 0 3", "wait 0.5");
-        Assert.Equal(ball, play.At("ball"));
         int scored = play.Boards.Count;
-        play.Pass();
-        play.Do("tap 0.95 0.3", "tap 2.3 -1.05");
+        var ball = play.At("ball");
+        play.Do(FormattableString.Invariant($"tap {ball.x} {ball.y}"), "tap 0 3", "wait 0.2");
+        Assert.Equal(ball, play.At("ball"));
+        Assert.Equal(scored, play.Boards.Count);
+        var others = Enumerable.Range(1, 8).Select(i => play.At("position" + i)).Where(p => Vector2.Distance(p, ball) > 1).ToArray();
+        play.Do(FormattableString.Invariant($"tap {others[0].x} {others[0].y}"), FormattableString.Invariant($"tap {others[1].x} {others[1].y}"), "wait 0.4");
+        Assert.True(Vector2.Distance(others[0], play.At("ball")) < 0.2f);
         Assert.Equal(scored + 1, play.Boards.Count);
     }
 

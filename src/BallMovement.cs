@@ -186,9 +186,9 @@ public class BallMovement : MonoBehaviour {
 
 		speed = 10.0f;
 
-		// The stored color selects the sprite and trail. Case 4 matches the rainbow check in Pass,
-		// which cycles sprites on each kick.
-		color = PlayerPrefs.GetInt("Color", color); 
+		// The stored color, else the picker's (rainbow on the first game), selects the sprite and
+		// trail. Case 4 matches the rainbow check in Pass, which cycles sprites on each kick.
+		color = PlayerPrefs.GetInt("Color", BallColorPicker.color); 
 		
 		switch (color) 
 		{

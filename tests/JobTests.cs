@@ -162,21 +162,23 @@ public class JobTests
     [Fact]
     public void PowerUps()
     {
-        using var play = new Play(LaterGame, "Count=50", "Color=1");
-        play.StartLevel("level1Button");
+        using var play = new Play();
+        play.StartLevel("level1Button", firstGame: true);
         for (int i = 0; i < 60 && !play.Active("powerUpSprite"); i++) play.Pass();
         Assert.True(play.Active("powerUpSprite"));
-        Assert.Equal("orange", play.Sprite("powerUpSprite"));
+        Assert.Equal("rainbow", play.Sprite("powerUpSprite"));
         play.Printed();
         for (int i = 0; i < 60 && play.Active("powerUpSprite"); i++) play.Pass(play.At("powerUpSprite"));
-        Assert.False(play.Active("powerUpSprite"));
-        Assert.Equal("orangeBall", play.Sprite("ball"));
-        Assert.True(play.Scene.Get<TrailRenderer>("orangeTrail").enabled);
         Assert.Contains("sound: powerUp", play.Printed());
+        Assert.Equal("redBall", play.Sprite("ball"));
+        Assert.True(play.Scene.Get<TrailRenderer>("rainbowTrail").enabled);
+        play.Pass();
+        play.Pass();
+        Assert.Equal("orangeBall", play.Sprite("ball"));
         for (int i = 0; i < 600 && !play.Printed().Contains("sound: powerDown"); i++) play.Do("wait 0.02");
         Assert.Equal(49, play.Pref("Count"));
         Assert.False(play.Active("explosion"));
-        Assert.False(play.Scene.Get<TrailRenderer>("orangeTrail").enabled);
+        Assert.False(play.Scene.Get<TrailRenderer>("rainbowTrail").enabled);
     }
 
     [Fact]

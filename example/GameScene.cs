@@ -187,7 +187,9 @@ public class GameScene
         var challenge = Make("awardChallenge", 0, 0.7f, null, false);
         Make("awardChallengeImage", 0.5f, 0, challenge).AddComponent<SpriteRenderer>();
         Label("AwardChallengeText", challenge);
-        var flare = Make("awardsAnim", 0, -2, null, false);
+        // Active at the start, unlike scene.md says: AnimSize turns it off 0.5 s after its first start, which
+        // would otherwise cut the first ceremony's flare short before it glides to its slot.
+        var flare = Make("awardsAnim", 0, -2);
         flare.AddComponent<SpriteRenderer>();
         flare.AddComponent<Animator>();
         flare.AddComponent<AnimSize>();

@@ -194,7 +194,8 @@ public class JobTests
         play.Do("wait 0.35");
         Assert.True(play.Active("awardsAnim"));
         Assert.Equal("bronzeP", play.Sprite("awardsAnim"));
-        play.Do("wait 3.2");
+        play.Do("wait 3.1");
+        Assert.True(play.Active("awardsAnim") && Vector2.Distance(play.At("awardsAnim"), play.At("P100")) < Vector2.Distance(new Vector2(0, -2), play.At("P100")) - 0.5f);
         Assert.Contains("sound: celebration", play.Printed());
         Assert.Equal(new[] { "bronzeP", "greenA" }, new[] { "P100", "A200" }.Select(play.Sprite));
         Assert.Equal("40 =", play.Text("AwardChallengeText"));

@@ -69,13 +69,6 @@ public sealed class Play : IDisposable
         return text;
     }
 
-    public string Show()
-    {
-        Printed();
-        Do("show");
-        return Printed();
-    }
-
     public int Pref(string key) =>
         File.ReadAllLines(PrefsFile).Where(l => l.StartsWith(key + "=")).Select(l => int.Parse(l.Substring(key.Length + 1))).DefaultIfEmpty(-1).First();
 

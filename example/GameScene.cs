@@ -82,6 +82,11 @@ public class GameScene
         return gameObject;
     }
 
+    static void Scripts(GameObject gameObject, params Type[] types)
+    {
+        foreach (var type in types) typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(gameObject, null);
+    }
+
     T Placeholder<T>(string name) where T : UnityEngine.Object
     {
         if (!placeholders.TryGetValue(typeof(T).Name + name, out var found))
@@ -136,12 +141,9 @@ public class GameScene
 
         // The scripts that run the game; FriendStartingWithBall comes before the ball.
         var game = Make("game");
-        foreach (var type in new[] { typeof(FriendStartingWithBall), typeof(Levels), typeof(LoadGameScene), typeof(GameTransition), typeof(Languages),
+        Scripts(game, typeof(FriendStartingWithBall), typeof(Levels), typeof(LoadGameScene), typeof(GameTransition), typeof(Languages),
             typeof(LoadFriendPosition), typeof(Defender1), typeof(Defender2), typeof(PlayerInput), typeof(ScoreBoard), typeof(Awards),
-            typeof(AudioToggle), typeof(PreGameMessage) })
-        {
-            typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(game, null);
-        }
+            typeof(AudioToggle), typeof(PreGameMessage));
         foreach (var source in new[] { "themeSongSource", "kickSource", "splitSource", "powerUpSource", "powerDownSource", "explosionSource",
             "buttonPressSource", "celebrationSource", "newBallBounceSource" })
         {
@@ -241,10 +243,7 @@ public class GameScene
         Label("noPowerUps", named["noPowerUpsButton"]);
         Label("message", container, false);
         Press("okButton", 0, -1, container, false);
-        foreach (var type in new[] { typeof(PowerupContainer), typeof(PowerUpCount), typeof(RainbowButton), typeof(FreePowerUps), typeof(NoPowerUpsButton) })
-        {
-            typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(store, null);
-        }
+        Scripts(store, typeof(PowerupContainer), typeof(PowerUpCount), typeof(RainbowButton), typeof(FreePowerUps), typeof(NoPowerUpsButton));
 
         // The help panel, and the first game's help and hint.
         var faq = Make("faq", 0, 0, null, false);

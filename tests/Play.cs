@@ -108,8 +108,8 @@ public sealed class Play : IDisposable
     static (Vector2 At, float Margin, bool Split) Foresee(Vector2 ball, Vector2 target, Vector2[] defenders)
     {
         const float rate = 4f / 60;
-        var chaser = defenders.OrderBy(d => (target - d).sqrMagnitude).First();
-        var other = defenders.OrderBy(d => (target - d).sqrMagnitude).Last();
+        var byDistance = defenders.OrderBy(d => (target - d).sqrMagnitude).ToArray();
+        Vector2 chaser = byDistance[0], other = byDistance[1];
         float margin = float.MaxValue;
         bool split = false;
         for (int frame = 0; frame < 60; frame++)

@@ -225,9 +225,7 @@ namespace UnityEngine
 
         static void Triggers()
         {
-            var colliders = objects.Where(o => o.activeInHierarchy)
-                .SelectMany(o => o.components.OfType<CircleCollider2D>())
-                .Where(c => c.enabled).ToList();
+            var colliders = ActiveColliders().OfType<CircleCollider2D>().ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {

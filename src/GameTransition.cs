@@ -65,6 +65,7 @@ public class GameTransition : MonoBehaviour
     private void Start()
     {
         StartCoroutine("OpenOnStart");
+        ActivateLevelButton();
     }
 
     IEnumerator OpenOnStart()
@@ -134,9 +135,9 @@ public class GameTransition : MonoBehaviour
             if (PowerUpCount.powerUpCount > 0 || !PowerUpCount.goToSettings)
             {
                 // BeginRound has no null check, so at least one subscriber must exist; it is
-                // skipped on the 20th press and while a level unlock is pending so the settings
-                // screen can show the new level.
-                if (invokeBallContainer != 20 && Levels.level2ButtonInteractable != 1 && Levels.level3ButtonInteractable != 1)
+                // skipped on the 20th press before round 300 and while a level unlock is pending so
+                // the settings screen can show the new level.
+                if ((invokeBallContainer != 20 || BallMovement.roundNumber >= 300) && Levels.level2ButtonInteractable != 1 && Levels.level3ButtonInteractable != 1)
                 {
                     BeginRound();
                 }

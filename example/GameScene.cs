@@ -165,6 +165,7 @@ public class GameScene
         var powerUp = Drawn("powerUpSprite", 0, 0, null, false);
         powerUp.tag = "PowerUp";
         powerUp.AddComponent<CircleCollider2D>().radius = 0.3f;
+        powerUp.AddComponent<Rigidbody2D>();
         powerUp.AddComponent<PowerUpColors>();
         Make("bonusPoints", 0, -2, null, false).AddComponent<SpriteRenderer>();
         Drawn("newBallTopLeft", -3, 2, null, false, "newBall");
@@ -344,7 +345,7 @@ public class GameScene
         On("iap200Button", () => Store.Purchase(200, count.OnPurchaseComplete200, count.OnPurchaseFail));
         On("iap500Button", () => Store.Purchase(500, count.OnPurchaseComplete500, count.OnPurchaseFail));
         On("iap1000Button", () => Store.Purchase(1000, count.OnPurchaseComplete1000, count.OnPurchaseFail));
-        On("noPowerUpsButton", transition.PlayButtonOn, Get<BallTransition>("ball").NewBall);
+        On("noPowerUpsButton", transition.PlayButtonOn);
         On("okButton", container.OkButtonOff, container.ActiveButtons);
         On("everyplayButton", ball.PlayEveryplay);
         On("audioOnButton", game.GetComponent<AudioToggle>().TurnAudioOff);
@@ -367,8 +368,14 @@ public class GameScene
         switch (words[0])
         {
             case "click" when words.Length == 2:
-                if (!named.TryGetValue(words[1], out var target) || target.GetComponent<Button>() == null) Console.WriteLine("no button " + words[1]);
-                else if (!target.GetComponent<Button>().Click()) Console.WriteLine(words[1] + " can't be clicked now");
+                if (!named.TryGetValue(words[1], out var target) || target.GetComponent<Button>() == null)
+                {
+                    Console.WriteLine("no button " + words[1]);
+                    break;
+                }
+                // A click is handled inside a frame, after the Starts due then.
+                Engine.Frame();
+                if (!target.GetComponent<Button>().Click()) Console.WriteLine(words[1] + " can't be clicked now");
                 break;
             case "tap" when words.Length == 3 && IsNumber(words[1]) && IsNumber(words[2]):
                 Input.Tap(Number(words[1]), Number(words[2]));

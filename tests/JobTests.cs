@@ -35,11 +35,11 @@ public class JobTests
     [Fact]
     public void ChooseALevel()
     {
-        using var play = new Play(LaterGame);
-        play.StartLevel("level1Button");
-        Assert.Equal(new Vector2(2.3f, -1.05f), play.At("position2"));
+        using var play = new Play(LaterGame, "Level 2 Button Interactable=2");
+        play.StartLevel("level2");
+        Assert.Equal(new Vector2(2.3f, -2f), play.At("position2"));
         var spot = play.Scene["position2"].transform;
-        Assert.Equal(Math.Atan2(-0.95, -2.3) * 180 / Math.PI + 360, spot.eulerAngles.z, 1);
+        Assert.Equal(180, spot.eulerAngles.z, 1);
         var friends = Enumerable.Range(1, 10).Select(i => play.Scene["friend" + i]).ToArray();
         Assert.Equal(new[] { "DefenderOne", "DefenderTwo" }, friends.Select(f => f.tag).Where(t => t != "Friend").OrderBy(t => t));
         Assert.All(friends, f => Assert.Equal(f.tag != "Friend", f.GetComponent<CircleCollider2D>().enabled));
@@ -47,7 +47,7 @@ public class JobTests
         Assert.True(Vector2.Distance(play.At("ball"), play.At("position1")) < 0.01f);
         Assert.True(Everyplay.IsRecording());
         Assert.Equal("", play.Score());
-        Assert.Equal("30 =", play.Text("AwardChallengeText"));
+        Assert.Equal("100 =", play.Text("AwardChallengeText"));
         Assert.Equal("greenP", play.Sprite("P100"));
     }
 
@@ -167,6 +167,9 @@ public class JobTests
         for (int i = 0; i < 60 && !play.Active("powerUpSprite"); i++) play.Pass();
         Assert.True(play.Active("powerUpSprite"));
         Assert.Equal("rainbow", play.Sprite("powerUpSprite"));
+        var ball = play.At("ball");
+        play.Do(FormattableString.Invariant($"tap {play.At("powerUpSprite").x} {play.At("powerUpSprite").y}"), "wait 0.2");
+        Assert.Equal(ball, play.At("ball"));
         play.Printed();
         for (int i = 0; i < 60 && play.Active("powerUpSprite"); i++) play.Pass(play.At("powerUpSprite"));
         Assert.Contains("sound: powerUp", play.Printed());
@@ -247,7 +250,7 @@ public class JobTests
     public void HelpPages()
     {
         using var play = new Play();
-        play.Do("wait 2", "click faqButton", "wait 0.1");
+        play.Do("click faqButton");
         Assert.True(play.Active("english") && !play.Active("title"));
         play.Do("click english");
         Assert.Equal("OBJECTIVE", play.Text("title"));
@@ -265,7 +268,7 @@ public class JobTests
         Assert.Equal("OBJECTIVE", play.Text("title"));
         play.Do("click navBackwards", "click navBackwards", "click navForwards");
         Assert.Equal("OBJECTIVE", play.Text("title"));
-        play.Do("click faqButton", "click faqButton", "wait 0.1");
+        play.Do("click faqButton", "click faqButton");
         Assert.True(play.Active("title") && !play.Active("english"));
         play.Do("click navForwards", "click navForwards", "click navForwards", "click faqOkButton", "wait 0.85");
         Assert.True(play.Active("faq") && !play.Active("trophy1"));

@@ -24,6 +24,7 @@ public sealed class Play : IDisposable
         File.WriteAllLines(PrefsFile, savedPrefs);
         Environment.SetEnvironmentVariable("PLAYER_PREFS", PrefsFile);
         Console.SetOut(output);
+        Engine.Reset();
         Launch();
     }
 

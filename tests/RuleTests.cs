@@ -6,10 +6,6 @@ using Xunit;
 
 public class RuleTests
 {
-    /// <summary>Levels unlocked in an earlier launch become clickable once the help panel is closed.</summary>
-    static void CloseHelp(Play play) =>
-        play.Do("wait 2", "click faqButton", "wait 0.1", "click english", "click navForwards", "click navForwards", "click navForwards", "click faqOkButton", "wait 1.1");
-
     /// <summary>Scores until the goal; at every point scored the board showed the score.</summary>
     static void ScoreTo(Play play, int goal, int step)
     {
@@ -41,7 +37,6 @@ public class RuleTests
     public void Level2CountsInFivesToFourDigitsAndPastAllAwardsKeepsAHighScore()
     {
         using var play = new Play("Round Number=1", "Level 2 Button Interactable=2", "Award Level 2=9", "Silver High Score=600", "Count=50");
-        CloseHelp(play);
         play.StartLevel("level2");
         ScoreTo(play, 1000, 5);
         for (int i = 0; i < 60 && !play.Active("explosion"); i++)
@@ -59,7 +54,6 @@ public class RuleTests
     public void Level3CountsInTensAndAwardsAtAHundred()
     {
         using var play = new Play("Round Number=1", "Level 3 Button Interactable=2");
-        CloseHelp(play);
         play.StartLevel("level3");
         ScoreTo(play, 100, 10);
         play.Do("wait 3.5");
@@ -69,7 +63,7 @@ public class RuleTests
     }
 
     [Fact]
-    public void PowerUpsRunOutAtZeroAndPlayOpensTheStore()
+    public void PowerUpsRunOutAtZeroAndPlayOpensTheStoreWhoseNoPowerUpsButtonLeadsToTheNextRound()
     {
         using var play = new Play("Round Number=1", "Count=1");
         play.Do("wait 1");
@@ -82,16 +76,24 @@ public class RuleTests
         Assert.Equal("0 POWER UPS", play.Text("countText") + " " + play.Text("powerUpText"));
         for (int i = 0; i < 40; i++) play.Pass();
         Assert.False(play.Active("powerUpSprite"));
-        play.Do("wait 15", "click playButton", "wait 1.5");
+        play.Do("wait 15");
+        var start = play.At("ball");
+        play.Do("click playButton", "wait 1.5");
         Assert.True(play.Active("noPowerUpsButton") && play.Scene.Get<Animator>("settingsButton").GetBool("InSettings"));
         Assert.False(play.Scene.Get<SpriteRenderer>("whiteBallChildObject").enabled);
         Assert.Equal(0, play.Pref("Count"));
+        play.Printed();
+        play.Do("click noPowerUpsButton", "wait 1.5", "click playButton", "wait 3");
+        Assert.Equal(start, play.At("ball"));
+        Assert.Single(play.Printed().Split('\n'), l => l == "sound: newBallBounce");
     }
 
-    [Fact]
-    public void TheTwentiethPressOpensTheSettingsInsteadOfARound()
+    [Theory]
+    [InlineData(1, false)]
+    [InlineData(300, true)]
+    public void TheTwentiethPressOpensTheSettingsInsteadOfARoundBeforeRound300(int round, bool roundStarts)
     {
-        using var play = new Play("Round Number=1", "Count=50");
+        using var play = new Play("Round Number=" + round, "Count=50");
         play.StartLevel("level1Button");
         for (int press = 2; press < 20; press++)
         {
@@ -101,7 +103,7 @@ public class RuleTests
         }
         play.Pass();
         play.Do("wait 12", "click playButton", "wait 2.5");
-        Assert.False(play.Scene.Get<SpriteRenderer>("whiteBallChildObject").enabled);
-        Assert.True(play.Scene.Get<Animator>("settingsButton").GetBool("InSettings") && play.Active("ballColorContainer"));
+        Assert.Equal(roundStarts, play.Scene.Get<SpriteRenderer>("whiteBallChildObject").enabled);
+        Assert.Equal(!roundStarts, play.Scene.Get<Animator>("settingsButton").GetBool("InSettings") && play.Active("ballColorContainer"));
     }
 }

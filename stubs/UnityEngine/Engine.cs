@@ -272,6 +272,9 @@ namespace UnityEngine
                         case UI.Image image when image.enabled && image.sprite != null:
                             parts.Add("image " + image.sprite.name);
                             break;
+                        case TrailRenderer trail when trail.enabled:
+                            parts.Add("trail");
+                            break;
                         case Animator animator when animator.parameters.Count > 0:
                             parts.Add("animator " + string.Join(" ", animator.parameters.Select(p => p.Key + "=" + p.Value)));
                             break;

@@ -1,6 +1,5 @@
 // One test for each job of shared/jobs.md, played through the scene of example/ with the user's
 // clicks, taps and waits.
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -93,11 +92,11 @@ public class JobTests
         Assert.Contains("sound: kick", play.Printed());
         int scored = play.Boards.Count;
         var ball = play.At("ball");
-        play.Do(FormattableString.Invariant($"tap {ball.x} {ball.y}"), "tap 0 3", "wait 0.2");
+        play.Do(Play.Tap(ball), "tap 0 3", "wait 0.2");
         Assert.Equal(ball, play.At("ball"));
         Assert.Equal(scored, play.Boards.Count);
         var others = Enumerable.Range(1, 8).Select(i => play.At("position" + i)).Where(p => Vector2.Distance(p, ball) > 1).ToArray();
-        play.Do(FormattableString.Invariant($"tap {others[0].x} {others[0].y}"), FormattableString.Invariant($"tap {others[1].x} {others[1].y}"), "wait 0.4");
+        play.Do(Play.Tap(others[0]), Play.Tap(others[1]), "wait 0.4");
         Assert.True(Vector2.Distance(others[0], play.At("ball")) < 0.2f);
         Assert.Equal(scored + 1, play.Boards.Count);
     }
@@ -168,7 +167,7 @@ public class JobTests
         Assert.True(play.Active("powerUpSprite"));
         Assert.Equal("rainbow", play.Sprite("powerUpSprite"));
         var ball = play.At("ball");
-        play.Do(FormattableString.Invariant($"tap {play.At("powerUpSprite").x} {play.At("powerUpSprite").y}"), "wait 0.2");
+        play.Do(Play.Tap(play.At("powerUpSprite")), "wait 0.2");
         Assert.Equal(ball, play.At("ball"));
         play.Printed();
         for (int i = 0; i < 60 && play.Active("powerUpSprite"); i++) play.Pass(play.At("powerUpSprite"));

@@ -127,10 +127,13 @@ public sealed class Play : IDisposable
         return (target, margin, split);
     }
 
+    /// <summary>The typed command that taps the screen there.</summary>
+    public static string Tap(Vector2 at) => FormattableString.Invariant($"tap {at.x} {at.y}");
+
     /// <summary>Taps a player and waits for the ball to land there.</summary>
     public void PassTo(float x, float y)
     {
-        Do(FormattableString.Invariant($"tap {x} {y}"));
+        Do(Tap(new Vector2(x, y)));
         for (int frame = 0; frame < 120 && Vector2.Distance(At("ball"), new Vector2(x, y)) > 0.2f; frame++) Engine.Frame();
         Engine.Frame();
     }

@@ -198,7 +198,7 @@ public class GameScene
         flare.AddComponent<AnimSize>();
 
         // Buttons and texts of the game view and the settings view.
-        Press("playButton", 0, -3.4f);
+        Press("playButton", 0, -3.4f, null, false);
         var settings = Press("settingsButton", 0, -5);
         settings.AddComponent<Animator>();
         settings.AddComponent<settingsAnim>();

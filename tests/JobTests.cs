@@ -27,8 +27,8 @@ public class JobTests
         Assert.Equal("50 POWER UPS", play.Text("countText") + " " + play.Text("powerUpText"));
         Assert.True(play.Active("orangeBall"));
         Assert.Contains("sound: themeSong", play.Printed());
-        play.Do("click level2", "click level3");
-        Assert.Equal("level2 can't be clicked now\nlevel3 can't be clicked now\n", play.Printed());
+        play.Do("click playButton", "click level2", "click level3");
+        Assert.Equal("playButton can't be clicked now\nlevel2 can't be clicked now\nlevel3 can't be clicked now\n", play.Printed());
     }
 
     [Fact]

@@ -28,6 +28,8 @@ public class GameScene
 
     static readonly string[] colours = { "greenBall", "orangeBall", "blueBall", "pinkBall", "rainbowBall", "redBall", "blackBall", "silverBall", "goldBall" };
 
+    static readonly string[] languageButtons = { "english", "spanish", "french", "korean", "japanese", "arabic" };
+
     /// <summary>Builds the scene and loads it: Awake and OnEnable have run, no frame yet.</summary>
     public static GameScene Load()
     {
@@ -251,7 +253,7 @@ public class GameScene
         faq.AddComponent<Animator>();
         faq.AddComponent<FaqAnim>();
         faq.AddComponent<FaqText>();
-        foreach (var language in new[] { "english", "spanish", "french", "korean", "japanese", "arabic" })
+        foreach (var language in languageButtons)
         {
             Press(language, 0, 0, faq);
             Drawn(language + "Highlight", 0, 0, faq);
@@ -351,7 +353,6 @@ public class GameScene
         On("audioOnButton", game.GetComponent<AudioToggle>().TurnAudioOff);
         On("audioOffButton", game.GetComponent<AudioToggle>().TurnAudioOn);
         On("faqButton", transition.FaqToggle, faqAnim.OpenContainer);
-        var languageButtons = new[] { "english", "spanish", "french", "korean", "japanese", "arabic" };
         var choices = new Action[] { languages.English, languages.Spanish, languages.French, languages.Korean, languages.Japanese, languages.Chinese };
         for (int i = 0; i < 6; i++) On(languageButtons[i], choices[i], faqAnim.CloseButtons, faqText.Nav1);
         On("navBackwards", faqText.NavBackwards);

@@ -564,7 +564,7 @@ public class BallMovement : MonoBehaviour {
 					awardNumber = awardLevel1;
 					StartCoroutine (Ceremony());
 				}
-				else if (awardNumber >= 7 && passCount > 99) 
+				else if (awardNumber == 7 && passCount > 99) 
 				{	
 					awardLevel1++;
 					PlayerPrefs.SetInt("Award Level 1", awardLevel1);

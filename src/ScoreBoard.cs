@@ -130,14 +130,38 @@ public class ScoreBoard : MonoBehaviour
                     tens10Thousands100.sprite = numbers[indexTens];
                     tens1Thousands10.sprite = numbers[indexOnes];
                 }
-                //Else if the score is 100 or more
-                else if (score > 99)
+                //Else if the score is exactly 100
+                else if (score == 100)
                 {
                     tens10Thousands100.sprite = empty;
                     tens1Thousands10.sprite = empty;
+                    indexOnes = 0;
+                    indexTens = 0;
+                    indexHundreds += 1;
                     hundreds100.sprite = one;
                     ones1Hundreds10.sprite = zero;
                     hundreds1.sprite = zero;
+                }
+                //Else if the score is less than 1000
+                else if (score < 1000)
+                {
+                    indexOnes += 1;
+
+                    if (indexOnes == 10)
+                    {
+                        indexOnes = 0;
+                        indexTens += 1;
+                    }
+
+                    if (indexTens == 10)
+                    {
+                        indexTens = 0;
+                        indexHundreds += 1;
+                    }
+
+                    hundreds100.sprite = numbers[indexHundreds];
+                    ones1Hundreds10.sprite = numbers[indexTens];
+                    hundreds1.sprite = numbers[indexOnes];
                 }
                 break;
 

@@ -34,6 +34,17 @@ public class RuleTests
     }
 
     [Fact]
+    public void PastAllAwardsLevel1RoundsGoOnCountingPast100WithoutAnotherCeremony()
+    {
+        using var play = new Play("Round Number=1", "Award Level 1=9", "Level 2 Button Interactable=2");
+        play.StartLevel("level1Button");
+        ScoreTo(play, 100, 1);
+        Assert.Equal(9, play.Pref("Award Level 1"));
+        ScoreTo(play, 120, 1);
+        Assert.Equal(2, play.Pref("Level 2 Button Interactable"));
+    }
+
+    [Fact]
     public void Level2CountsInFivesToFourDigitsAndPastAllAwardsKeepsAHighScore()
     {
         using var play = new Play("Round Number=1", "Level 2 Button Interactable=2", "Award Level 2=9", "Silver High Score=600", "Count=50");

@@ -21,8 +21,7 @@ public class Languages : MonoBehaviour
     {
         language = newLanguage;
         PlayerPrefs.SetInt("Language", language);
-        // Throws if no listener is subscribed, because the event is invoked without a null check.
-        SetLanguage();
+        SetLanguage?.Invoke();
     }
 
     public void English()

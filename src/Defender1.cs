@@ -464,6 +464,7 @@ public class Defender1 : MonoBehaviour
 
             yield return null;
         }
+        defenderSupporting = false;
     }
 
 

@@ -406,6 +406,7 @@ public class Defender2 : MonoBehaviour
             defender.transform.position = Vector2.Lerp(defender.transform.position, ball.position, speed * Time.deltaTime);
             yield return null;
         }
+        defenderSupporting = false;
     }
 
     public void SettingsButton()

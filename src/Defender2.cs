@@ -137,10 +137,10 @@ public class Defender2 : MonoBehaviour
             defender2.transform.rotation = new Quaternion(0, 0, lookRotation.z, lookRotation.w);
 
             Vector2 targetDir = new Vector2(ball.position.x - defender2.transform.position.x, ball.position.y - defender2.transform.position.y);
-            Vector2 targetDirKneeMissleLauncher = new Vector2(ball.position.x - defender2Child.transform.position.x, ball.position.y - defender2Child.transform.position.y);
+            Vector2 targetDirChild = new Vector2(ball.position.x - defender2Child.transform.position.x, ball.position.y - defender2Child.transform.position.y);
             // When the body is closer to the ball than child 0, the sprite faces away, so it is
             // turned half a circle to put the child toward the ball.
-            if (targetDir.sqrMagnitude < targetDirKneeMissleLauncher.sqrMagnitude)
+            if (targetDir.sqrMagnitude < targetDirChild.sqrMagnitude)
             {
                 defender2.transform.Rotate (0, 0, 180);
             }

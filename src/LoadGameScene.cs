@@ -16,7 +16,6 @@ public class LoadGameScene : MonoBehaviour
     public static event LoadGame Random;
 
     // Start is called before the first frame update
-    [SerializeField]
     private void Start()
     {
         StartCoroutine(GoToSettings());

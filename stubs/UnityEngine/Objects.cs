@@ -167,7 +167,7 @@ namespace UnityEngine
         public void StopAllCoroutines() => Engine.StopCoroutines(c => c.owner == this);
     }
 
-    [System.AttributeUsage(System.AttributeTargets.All)]
+    [System.AttributeUsage(System.AttributeTargets.Field)]
     public class SerializeField : System.Attribute
     {
     }

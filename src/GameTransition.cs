@@ -245,7 +245,7 @@ public class GameTransition : MonoBehaviour
     {
         if(message != null)
         {
-            FirstGameText.text = message.ToString();
+            FirstGameText.text = message;
         }
     }
 

@@ -381,7 +381,7 @@ public class BallMovement : MonoBehaviour {
 			// Each defender's z angle lies in 0..360, so this checks whether the two defenders are
 			// between 130 and 230 degrees apart, either way round. For example, 40 and 220 differ
 			// by 180 and count as a split.
-			if ((defender1.eulerAngles.z > defender2.eulerAngles.z - 230.0000f && defender1.eulerAngles.z < defender2.eulerAngles.z - 130.0000f) || (defender2.eulerAngles.z > defender1.eulerAngles.z - 230.0000f && defender2.eulerAngles.z < defender1.eulerAngles.z - 130.0000f)) 
+			if ((defender1.eulerAngles.z > defender2.eulerAngles.z - 230f && defender1.eulerAngles.z < defender2.eulerAngles.z - 130f) || (defender2.eulerAngles.z > defender1.eulerAngles.z - 230f && defender2.eulerAngles.z < defender1.eulerAngles.z - 130f)) 
 			{
 				// The guard stops a new bonus coroutine from starting every frame while the
 				// defenders stay in the split window. It is cleared 0.1 s after the bonus shows.

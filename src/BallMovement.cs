@@ -238,7 +238,6 @@ public class BallMovement : MonoBehaviour {
 	public void SoundFx(AudioSource efxSource, AudioClip clip)
 	{
 		efxSource.clip = clip;
-		efxSource.clip = clip;
 		efxSource.Play();
 	}
 

@@ -124,7 +124,6 @@ public class BallTransition : MonoBehaviour
     public void SoundFx(AudioSource efxSource, AudioClip clip)
     {
         efxSource.clip = clip;
-        efxSource.clip = clip;
         efxSource.Play();
     }
 

@@ -73,7 +73,6 @@ public class LoadBallPosition : MonoBehaviour
     public void SoundFx(AudioSource efxSource, AudioClip clip)
     {
         efxSource.clip = clip;
-        efxSource.clip = clip;
         efxSource.Play();
     }
 

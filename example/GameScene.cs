@@ -207,8 +207,8 @@ public class GameScene
         Press("level1Button", -1.5f, 9).AddComponent<EasyLevelText>();
         Press("level2", 0, 9).AddComponent<MidLevelText>();
         Press("level3", 1.5f, 9).AddComponent<HardLevelText>();
-        named["level2"].GetComponent<Button>().interactable = false;
-        named["level3"].GetComponent<Button>().interactable = false;
+        Get<Button>("level2").interactable = false;
+        Get<Button>("level3").interactable = false;
         foreach (var (text, parent) in new[] { ("easy", "level1Button"), ("easyScore", "level1Button"), ("mid", "level2"), ("midScore", "level2"),
             ("hard", "level3"), ("hardScore", "level3") })
         {
@@ -273,7 +273,7 @@ public class GameScene
 
         foreach (var gameObject in named.Values)
         {
-            foreach (var script in gameObject.GetComponents<Component>().OfType<MonoBehaviour>()) Bind(script);
+            foreach (var script in gameObject.GetComponents<MonoBehaviour>()) Bind(script);
         }
         Wire();
     }
